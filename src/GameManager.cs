@@ -142,6 +142,7 @@ public class GameManager : MonoBehaviour
     [ContextMenu("LoadHigest")]
     public void LoadLast()
     {
+        Play();
         PlayerData.missionLevel = PlayerData.highestLevel;
         SceneManager.LoadScene("game");
     }

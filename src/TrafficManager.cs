@@ -60,7 +60,7 @@ public class TrafficManager : MonoBehaviour
             foreach (GameObject car in carPool)
             {
                 // With the default city radius of 150, cars beyond 180 units are despawned.
-                if (Vector3.Distance(car.transform.position, player.position) > trafficCollider.radius * 1.2f)
+                if (car.activeSelf && Vector3.Distance(car.transform.position, player.position) > trafficCollider.radius * 1.2f)
                 {
                     activeCount--;
                     car.SetActive(false);
