@@ -13,7 +13,7 @@ using VelneTix.Utilites;
 
 public static class Scenes
 {
-    public const int Missions = 16;
+    private const int Missions = 16;
 
     private static readonly List<GameObject> made = new List<GameObject>();
     private static readonly List<GameObject> startInactive = new List<GameObject>();
@@ -313,7 +313,7 @@ public static class Scenes
     /// <summary>
     /// An object of the scene, off until the scene is activated; active false keeps it off.
     /// </summary>
-    public static GameObject Make(string name, Transform parent = null, bool active = true, string tag = "Untagged")
+    private static GameObject Make(string name, Transform parent = null, bool active = true, string tag = "Untagged")
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -324,7 +324,7 @@ public static class Scenes
         return go;
     }
 
-    public static T Add<T>(GameObject go) where T : Component
+    private static T Add<T>(GameObject go) where T : Component
     {
         return go.AddComponent<T>();
     }
@@ -349,7 +349,7 @@ public static class Scenes
     /// <summary>
     /// Sets a private [SerializeField] field, as the inspector does.
     /// </summary>
-    public static void Set(object target, string field, object value)
+    private static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }

@@ -10,7 +10,6 @@ namespace UnityEngine
         [NonSerialized] internal bool kept;
 
         public string tag = "Untagged";
-        public int layer;
 
         public bool activeSelf { get; private set; }
 
@@ -20,8 +19,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {

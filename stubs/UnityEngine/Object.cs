@@ -91,7 +91,6 @@ namespace UnityEngine
             var go = new GameObject(source.name);
             go.SetActive(false);
             go.tag = source.tag;
-            go.layer = source.layer;
             go.transform.localPosition = source.transform.localPosition;
             go.transform.localRotation = source.transform.localRotation;
             map[source] = go;

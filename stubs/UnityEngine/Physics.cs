@@ -23,8 +23,7 @@ namespace UnityEngine
     public enum ConfigurableJointMotion
     {
         Locked,
-        Limited,
-        Free
+        Limited
     }
 
     public struct SoftJointLimit
@@ -49,7 +48,6 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point;
     }
 
     /// <summary>
