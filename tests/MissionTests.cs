@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -165,6 +164,8 @@ public class MissionTests : GameTest
         Text popup = Find<Text>("Popup1");
         Assert.Equal("-30 sec", popup.text);
         Assert.Equal(Color.red, popup.color);
+        Frames(1);
+        Assert.False(popup.gameObject.activeSelf);
 
         timer.residualTime = 1;
         Frames(1);

@@ -111,11 +111,16 @@ public class WorldTests : GameTest
         CarAI bot = Find<CarAI>("Bot");
         GameObject node0 = GameObject.Find("Node0"), node1 = GameObject.Find("Node1");
 
-        bot.transform.position = node0.transform.position;
-        Frames(0);
-        bot.curNode = node1;
-        Frames(1);
-        Assert.Same(GameObject.Find("Node2"), bot.curNode);
+        // The pick is random, so it is tried a few times.
+        for (int i = 0; i < 8; i++)
+        {
+            bot.transform.position = node0.transform.position;
+            bot.curNode = node0;
+            Frames(0);
+            bot.curNode = node1;
+            Frames(1);
+            Assert.Same(GameObject.Find("Node2"), bot.curNode);
+        }
 
         Waypoint deadEnd = Find<Waypoint>("Node2");
         deadEnd.possibleNodes = new[] { node1, null };
