@@ -297,6 +297,7 @@ public static class Scenes
         go.transform.position = position;
         Add<SphereCollider>(go).radius = 1f;
         Add<MeshRenderer>(go);
+        Add<Rigidbody>(go);
         Waypoint node = Add<Waypoint>(go);
         node.possibleNodes = new GameObject[4];
         return node;

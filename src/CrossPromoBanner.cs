@@ -83,6 +83,9 @@ public class CrossPromoBanner : MonoBehaviour {
 			yield break;
 		
 		Init(wwwText.text);
+		// A list left empty by dropping this app shows nothing either.
+		if (tempBase.Count == 0)
+			yield break;
 		
 		// The upper bound is exclusive, so any index from 0 to Count-1 can be picked.
 		int selectId = Random.Range(0, tempBase.Count);
@@ -92,7 +95,7 @@ public class CrossPromoBanner : MonoBehaviour {
 		yield return www;
 		
 		// The banner canvas is shown only after the image has loaded.
-		uiBannerImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(www.texture.width / 2, www.texture.height / 2));
+		uiBannerImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
 		CanvasBanner.enabled = true;
 		
 		// Until this is set, clicking the banner opens an empty URL.

@@ -123,6 +123,7 @@ public class MIBEVO_Show : MonoBehaviour {
 
 	void OnEnable() {
 		if (show_on_first_run && !first_time_shown) {
+			first_time_shown = true;
 			ShowNow();
 		}
 
@@ -169,15 +170,15 @@ public class MIBEVO_Show : MonoBehaviour {
 
 	public void ShowNow(){
 
+		if (show_on_timer) {
+			timer_val = timer;
+		}
+
 		// Debug builds show the in-scene panel instead of an SDK ad, so the reward events never
 		// fire there.
 		if (Debug.isDebugBuild) {
 			ShowFakeAd ("Interstitial");
 			return;
-		}
-
-		if (show_on_timer) {
-			timer_val = timer;
 		}
 		
 		if(HZInterstitialAd.IsAvailable()){

@@ -121,7 +121,7 @@ public class TaskController : MonoBehaviour
         }
         else
         {
-            PlayerData.TutorialComplitedEvent += () => textManager.ShowText(descriptions[ID].Replace("\\n", "\n"));
+            PlayerData.TutorialComplitedEvent += () => { if (textManager != null) textManager.ShowText(descriptions[ID].Replace("\\n", "\n")); };
         }
     }
 
@@ -146,7 +146,7 @@ public class TaskController : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        Gizmos.color = new Color(255, 0, 0, 128);
+        Gizmos.color = new Color(1, 0, 0, 0.5f);
         Gizmos.DrawSphere(transform.position, radiuses[ID]);
     }
 

@@ -15,7 +15,7 @@ public class Tow : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.tag == "CarToEvacuate")
+        if (other.gameObject == carToEvacuate)
         {
             carToEvacuate = null;
         }

@@ -45,12 +45,12 @@ public class TrafficManager : MonoBehaviour
             SpawnCar(lastSP[Random.Range(0, lastSP.Count)]);
         }
 
-        // Cars more than 10 units above or below the player are turned off, and activeCount is not
-        // decremented for them.
+        // Active cars more than 10 units above or below the player are turned off and uncounted.
         foreach (GameObject car in carPool)
         {
-            if(Mathf.Abs(car.transform.position.y - player.position.y) > 10)
+            if(car.activeSelf && Mathf.Abs(car.transform.position.y - player.position.y) > 10)
             {
+                activeCount--;
                 car.SetActive(false);
             }
         }

@@ -61,7 +61,7 @@ public class UpgradeController : MonoBehaviour
 
     public void UpgradeEngine()
     {
-        if(PlayerData.engineLevel <= PlayerData.EngineUpgrade.Count && PlayerData.EngineUpgrade[PlayerData.engineLevel] <= PlayerData.Gold)
+        if(PlayerData.engineLevel < PlayerData.EngineUpgrade.Count && PlayerData.EngineUpgrade[PlayerData.engineLevel] <= PlayerData.Gold)
         {
             // Gold and level are read at the same index before the increment, so the price charged
             // is the one displayed.
@@ -76,7 +76,7 @@ public class UpgradeController : MonoBehaviour
 
     public void UpgradeBreaks()
     {
-        if (PlayerData.breaksLevel <= PlayerData.BreaksUpgrade.Count && PlayerData.BreaksUpgrade[PlayerData.breaksLevel] <= PlayerData.Gold)
+        if (PlayerData.breaksLevel < PlayerData.BreaksUpgrade.Count && PlayerData.BreaksUpgrade[PlayerData.breaksLevel] <= PlayerData.Gold)
         {
             PlayerData.Gold -= PlayerData.BreaksUpgrade[PlayerData.breaksLevel];
             PlayerData.breaksLevel++;
@@ -87,7 +87,7 @@ public class UpgradeController : MonoBehaviour
 
     public void UpgradeTow()
     {
-        if (PlayerData.towLevel <= PlayerData.TowUpgrade.Count && PlayerData.TowUpgrade[PlayerData.towLevel] <= PlayerData.Gold)
+        if (PlayerData.towLevel < PlayerData.TowUpgrade.Count && PlayerData.TowUpgrade[PlayerData.towLevel] <= PlayerData.Gold)
         {
             PlayerData.Gold -= PlayerData.TowUpgrade[PlayerData.towLevel];
             PlayerData.towLevel++;

@@ -94,8 +94,8 @@ public class Waypoint : MonoBehaviour
             }
         }
 
-        // A Rigidbody is required here when noCollisions is false.
-        if (!noCollisions)
+        // A Rigidbody is required here when noCollisions is true.
+        if (noCollisions)
         {
             GetComponent<Rigidbody>().detectCollisions = false;
         }

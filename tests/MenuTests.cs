@@ -134,6 +134,14 @@ public class MenuTests : GameTest
         Assert.Equal("Interstitial", Find<Text>("FakeMessageText").text);
         Tap("CloseButton");
         Assert.Null(GameObject.Find("AdCanvas"));
+
+        // The timed ad on mission 0 shows the panel once per countdown.
+        StartMission(0);
+        Tap("CloseButton");
+        Engine.Step(241);
+        Tap("CloseButton");
+        Frames(0);
+        Assert.Null(GameObject.Find("AdCanvas"));
     }
 
     [Fact]
@@ -173,12 +181,17 @@ public class MenuTests : GameTest
 
         string store = "https://play.google.com/store/apps/details?id=com.gamemaveric.towtruck";
         Assert.Contains("OpenURL http://m.facebook.com/sharer.php?u=" + store, Log);
-        Assert.Contains("OpenURL http://vkontakte.ru/share.php?url=" + store + "&title=Tow Truck\n", Log.Replace("\r", ""));
+        Assert.Contains("OpenURL http://vkontakte.ru/share.php?url=" + store + "&title=Tow%20Truck\n", Log.Replace("\r", ""));
         Assert.Contains("OpenURL http://studio-one.example/privacy/", Log);
 
         Application.bundleIdentifier = "com.unknownstudio.game";
         LoadMenu();
         Assert.Contains("Error: VelneTix.Utilites.GMSocialButtons: Unknown account", Log);
+
+        Application.bundleIdentifier = "com.tow.truck";
+        LoadMenu();
+        Tap("FacebookButton");
+        Assert.Contains("OpenURL http://m.facebook.com/sharer.php?u=https://play.google.com/store/apps/details?id=com.tow.truck", Log);
     }
 
     [Fact]

@@ -278,6 +278,15 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void TheTutorialIsSavedInASceneWithoutMissionText()
+    {
+        StartMission(1);
+        GameManager.instance.taskController.textManager = null;
+        GameManager.instance.TutorialCompleted();
+        Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+    }
+
+    [Fact]
     public void GearButtonSwitchesBetweenDriveAndReverse()
     {
         StartMission(1);

@@ -13,6 +13,7 @@ public class WorldTests : GameTest
 
         Assert.Equal(new[] { GameObject.Find("Node3"), null, GameObject.Find("Node1"), null }, node.possibleNodes);
         Assert.False(node.GetComponent<MeshRenderer>().enabled);
+        Assert.False(node.GetComponent<Rigidbody>().detectCollisions);
     }
 
     [Fact]

@@ -40,11 +40,11 @@ namespace VelneTix.Utilites {
 			
 			// The shared link always points to the Android store page, whatever the platform.
 			baseString += "url=https://play.google.com/store/apps/details?id=" + bundle;
-			// Title and description are added only when set, and are not URL-encoded.
+			// Title and description are added only when set, and are URL-encoded.
 			if (!string.IsNullOrEmpty (title))
-				baseString += "&title=" + title;
+				baseString += "&title=" + Uri.EscapeDataString (title);
 			if (!string.IsNullOrEmpty (description))
-				baseString += "&description=" + description;
+				baseString += "&description=" + Uri.EscapeDataString (description);
 			return baseString;
 		}
 
@@ -56,9 +56,9 @@ namespace VelneTix.Utilites {
 		}
 
 		private string GetPrivacyURL() {
-			// Uses the first 15 characters, the length of each case label; a bundle id shorter
-			// than 15 characters throws here.
-			string companyName = bundle.Substring (0, 15);
+			// Uses the first 15 characters, the length of each case label; a shorter bundle id is
+			// used whole and matches none.
+			string companyName = bundle.Substring (0, Math.Min (15, bundle.Length));
 
 			switch (companyName) {
 			case "com.gamemaveric":
