@@ -24,10 +24,7 @@ public class CrossPromoBanner : MonoBehaviour {
 		}
 
 		public string GetUrl() {
-			string str = string.Empty;
-			str = string.Format("market://details?id={0}", bundle);
-
-			return str;
+			return string.Format("market://details?id={0}", bundle);
 		}
 	}
 
@@ -62,17 +59,15 @@ public class CrossPromoBanner : MonoBehaviour {
 	/// </summary>
     IEnumerator ShowBanner()
     {
-		string platform = "Default";
-			// The platform part of the file name is always "android".
-			platform = "android";
+		// The platform part of the file name is always "android".
+		string platform = "android";
 
 		//Задержка до показа
 		yield return new WaitForSeconds(delay > 0 ? delay : .15f);
 
 		//Файл с баннерами
-		string url = string.Empty;
 		// bannerServerURL takes {0} as the company name and {1} as the platform.
-		url = string.Format(bannerServerURL, GetCompanyName(), platform);
+		string url = string.Format(bannerServerURL, GetCompanyName(), platform);
 		//Загрузка файла с баннерами
 		WWW wwwText = new WWW(url);
 		
