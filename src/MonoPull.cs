@@ -17,23 +17,23 @@ public class MonoPull:MonoBehaviour
 
     public static MonoPull Instance;
 
-    Dictionary<string, List<PullNode>> hash;
-    Dictionary<string,GameObject> aux;
+    Dictionary<string, List<PullNode>> pools;
+    Dictionary<string,GameObject> templates;
 
     public void Init()
     {
         Instance = this;
-        hash = new Dictionary<string, List<PullNode>>();
-        aux = new Dictionary<string, GameObject>();
+        pools = new Dictionary<string, List<PullNode>>();
+        templates = new Dictionary<string, GameObject>();
         for (int i = 0; i < transform.childCount; i++)
         {
             var child = transform.GetChild(i);
-            hash.Add(child.name, new List<PullNode>());
-            aux.Add(child.name,child.GetChild(0).gameObject);
+            pools.Add(child.name, new List<PullNode>());
+            templates.Add(child.name,child.GetChild(0).gameObject);
             for (int j = 1; j < child.childCount; j++)
             {
                 // Index 0 is skipped because it is the template used by Extend.
-                hash[child.name].Add(new PullNode(){obj = child.GetChild(j).gameObject});
+                pools[child.name].Add(new PullNode(){obj = child.GetChild(j).gameObject});
             }
         }
     }
@@ -42,7 +42,7 @@ public class MonoPull:MonoBehaviour
     {
         // With no inactive node left, the pool grows by cloning the template, so Pop never returns
         // null for a known key.
-        PullNode res = hash[key].Find(x => !x.active);
+        PullNode res = pools[key].Find(x => !x.active);
         if (res == null) res = Extend(key);
         res.active = true;
         res.obj.SetActive(true);
@@ -52,24 +52,24 @@ public class MonoPull:MonoBehaviour
     public void Return(GameObject obj, string key)
     {
         // This throws if the object was never pooled under the key.
-        var toret = hash[key].Find(x => x.obj == obj);
-        toret.active = false;
-        toret.obj.SetActive(false);
+        var node = pools[key].Find(x => x.obj == obj);
+        node.active = false;
+        node.obj.SetActive(false);
     }
 
     public void Return(GameObject obj)
     {
         // Searches every list linearly and throws if the object belongs to no pool.
-        var key = hash.First(x => x.Value.Find(y => y.obj==obj)!=null).Key;
+        var key = pools.First(x => x.Value.Find(y => y.obj==obj)!=null).Key;
         Return(obj, key);
     }
 
     private PullNode Extend(string key)
     {
-        var tmp = Instantiate(aux[key]);
-        tmp.transform.SetParent(aux[key].transform.parent);
-        var res = new PullNode() {obj = tmp};
-        hash[key].Add(res);
+        var clone = Instantiate(templates[key]);
+        clone.transform.SetParent(templates[key].transform.parent);
+        var res = new PullNode() {obj = clone};
+        pools[key].Add(res);
         return res;
     }
 }

@@ -36,7 +36,7 @@ public class TowController : MonoBehaviour
         // The timers start at their thresholds, so the first crash penalty and the first coupling
         // need no initial wait.
         damageTimer = 5;
-        cullDownTimer = 3;
+        coolDownTimer = 3;
 
         towButton = towObject.GetComponent<RCCUIDashboardButton>();
         towButton.CarDecouple += () =>
@@ -60,16 +60,16 @@ public class TowController : MonoBehaviour
     private void Update()
     {
         damageTimer += Time.deltaTime;
-        cullDownTimer += Time.deltaTime;
+        coolDownTimer += Time.deltaTime;
 
         // Releases the car when tow is off, the coupled body is gone, or tow is on but uncoupled.
-        // Resetting cullDownTimer blocks recoupling for 3 seconds.
+        // Resetting coolDownTimer blocks recoupling for 3 seconds.
         if(!rcc.towOn && joint || (joint && joint.connectedBody == null || (rcc.towOn && rcc.towCoupled == false && joint)))
         {
             car.ChangeState(EvacuationState.Decoupled);
             car = null;
             Destroy(joint);
-            cullDownTimer = 0;
+            coolDownTimer = 0;
             return;
         }
 
@@ -78,7 +78,7 @@ public class TowController : MonoBehaviour
         {
             if(joint == null || joint.connectedBody == null)
             {
-                if (towTipLeft.carToEvacuate == towTipRight.carToEvacuate && cullDownTimer > 3)
+                if (towTipLeft.carToEvacuate == towTipRight.carToEvacuate && coolDownTimer > 3)
                 {
                     rcc.towCoupled = true;
                     Debug.Log("сцепить");
@@ -194,5 +194,5 @@ public class TowController : MonoBehaviour
     private RCCCarControllerV2 rcc;
     private RCCUIDashboardButton towButton;
     private float damageTimer;
-    private float cullDownTimer;
+    private float coolDownTimer;
 }
